@@ -2,16 +2,6 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 
-/// <summary>
-/// Hex values with the high bit set need unchecked and become negative ints.
-/// </summary>
-public enum ErrCode
-{
-    ErrOk = 0,
-    ErrWriteFile = unchecked((int)0x8000002D),
-    ErrConnectionError = unchecked((int)0x8000000C),
-}
-
 namespace agentui
 {
     static class Program
