@@ -12,13 +12,23 @@ static class AgentUi
 {
     public static readonly string Exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "agentui.exe");
 
-    public static Process Start(params string[] args)
+    public static Process Start(params string[] args) => StartIn(null, args);
+
+    /// <summary>
+    /// Starts agentui with its temp folder, where its pipes and events live, set to tempDir.
+    /// </summary>
+    public static Process StartIn(string tempDir, params string[] args)
     {
         var info = new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")))
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
         };
+        if (tempDir != null)
+        {
+            info.EnvironmentVariables["TMPDIR"] = tempDir;
+        }
+
         var process = Process.Start(info);
         process.OutputDataReceived += (s, e) => { };
         process.BeginOutputReadLine();
@@ -53,7 +63,7 @@ static class AgentUi
         string[] geometry = null;
         for (var i = 0; i < 100 && geometry == null; i++)
         {
-            var lines = XDoTool($"search --onlyvisible --name ^{title}$ getwindowgeometry --shell").Split('\n');
+            var lines = XDoTool($"search --onlyvisible --name \"^{title}$\" getwindowgeometry --shell").Split('\n');
             geometry = lines.Length > 4 ? lines : null;
             if (geometry == null) Thread.Sleep(100);
         }
@@ -61,6 +71,20 @@ static class AgentUi
         int Value(string name) => int.Parse(geometry.First(l => l.StartsWith(name + "=")).Substring(name.Length + 1));
         Thread.Sleep(500);
         XDoTool($"mousemove {Value("X") + x * Value("WIDTH") / width} {Value("Y") + y * Value("HEIGHT") / height} click 1");
+    }
+
+    /// <summary>
+    /// Waits until a window or control titled title is on the display.
+    /// </summary>
+    public static bool Shows(string title, int seconds)
+    {
+        for (var i = 0; i < seconds * 10; i++)
+        {
+            if (XDoTool($"search --onlyvisible --name \"^{title}$\"").Trim() != "") return true;
+            Thread.Sleep(100);
+        }
+
+        return false;
     }
 
     public static string XDoTool(string args)
