@@ -7,3 +7,4 @@ dotnet build 001_agentui/src
 dotnet build stubs/AgentService
 dotnet test 002_Operations/Operations.Tests
 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test 001_agentui/agentui.Tests
+dotnet test 003_SellaTro/SellaTro.Tests
