@@ -149,7 +149,7 @@ public class OperationTests
             this.Operation(op => throw new InvalidOperationException("boom"), args: new object[] { 5, "x" }));
         Assert.Equal("boom", ex.Message);
         Assert.Contains("ERROR OperationTests: Progress: Error during 'System.Action`1[Operations.Operation]': boom", Log);
-        Assert.Matches(@"Finished: OperationTests\.<ExtensionWrappersNameTheCallerLogAndRethrow>b__\w+: \[5\] \[x\]|Finished: OperationTests\.ExtensionWrappersNameTheCallerLogAndRethrow: \[5\] \[x\]", Log);
+        Assert.Contains("Finished: OperationTests.ExtensionWrappersNameTheCallerLogAndRethrow: [5] [x]", Log);
         Assert.Throws<ArgumentNullException>(() => this.Operation(() => { }, methodName: null));
     }
 
