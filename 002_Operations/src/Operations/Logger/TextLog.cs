@@ -45,7 +45,7 @@ namespace Operations.Logger
                 return;
             }
 
-            var message = args == null || args.Length == 0 ? format : string.Format(format, args);
+            var message = args.Length == 0 ? format : string.Format(format, args);
             if (exception != null)
             {
                 message += Environment.NewLine + exception;
