@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using agentui;
 using Xunit;
@@ -18,10 +20,11 @@ public class ConflictingAppTests
         return dir;
     }
 
-    private static Process Start(string file, string args, string tempDir)
+    private static Process Start(string file, string args, string tempDir, string pathDir = null)
     {
         var info = new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true };
         info.EnvironmentVariables["TMPDIR"] = tempDir;
+        if (pathDir != null) info.EnvironmentVariables["PATH"] = pathDir + ":" + info.EnvironmentVariables["PATH"];
         return Process.Start(info);
     }
 
@@ -49,27 +52,39 @@ public class ConflictingAppTests
     }
 
     [Fact]
-    public void ConflictingAppsAreListedUntilNoneIsLeftAndFixLaterQuitsTheAgent()
+    public void ConflictingAppsAreListedUntilTheUninstallResultAndFixLaterQuitsTheAgent()
     {
         var dir = NewTempDir();
         var apps = Path.Combine(dir, "apps.json");
-        File.WriteAllText(apps, @"{ ""apps"": [ { ""id"": ""a1"", ""name"": ""Shield Antivirus"", ""version"": ""2.1.0"", ""icon"": ""/nowhere/shield.exe,0"" },
-            { ""id"": ""a2"", ""name"": ""Guard Endpoint"", ""version"": ""10.4"" }, { ""id"": ""a3"", ""name"": ""Sentinel Pro"", ""version"": ""7.0.3"" } ] }");
+        var list = @"""apps"": [ { ""id"": ""a1"", ""name"": ""Shield Antivirus"", ""version"": ""2.1.0"", ""icon"": ""/nowhere/shield.exe,0"", ""state"": 1 },
+            { ""id"": ""a2"", ""name"": ""Guard Endpoint"", ""version"": ""10.4"" }, { ""id"": ""a3"", ""name"": ""Sentinel Pro"", ""version"": ""7.0.3"" } ]";
+        File.WriteAllText(apps, "{ " + list + " }");
         var agentService = Path.Combine(Root, "stubs/AgentService/bin/Debug/net10.0/AgentService.dll");
+        var output = new StringBuilder();
+        bool Printed(string text) { lock (output) return output.ToString().Contains(text); }
         using (var agent = Start("dotnet", $"\"{agentService}\" \"{apps}\"", dir))
-        using (var dialog = AgentUi.StartIn(dir, "-dialog", "conflictingapp"))
+        using (var dialog = Start("mono", $"\"{AgentUi.Exe}\" -dialog conflictingapp", dir, Path.Combine(Root, "stubs/appwiz")))
         {
+            dialog.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            dialog.BeginOutputReadLine();
             Assert.True(AgentUi.Shows("Sentinel Pro", 20));
             Assert.True(AgentUi.Shows("Guard Endpoint", 1));
             Assert.True(AgentUi.Shows("10.4", 1));
 
-            File.WriteAllText(apps, @"{ ""apps"": [] }");
+            AgentUi.Click("MIDALIN Business Center", 549, 353, 116, 307);
+            for (var i = 0; i < 100 && !Printed("programs panel opened"); i++) System.Threading.Thread.Sleep(100);
+            Assert.True(Printed("appwiz.cpl: the programs panel opened"));
+
+            File.WriteAllText(apps, "{ " + list + @", ""uninstalled"": [ { ""id"": ""a1"", ""exit_code"": 0 } ] }");
             Assert.True(AgentUi.Shows("The application has been uninstalled", 20));
 
             AgentUi.Click("MIDALIN Business Center", 549, 353, 274, 307);
             Assert.Equal(0, AgentUi.Exit(dialog, 20));
             Assert.True(agent.WaitForExit(10000));
-            Assert.Equal("quit", agent.StandardOutput.ReadToEnd().Split('\n').Where(l => l != "").Last());
+            var agentLines = agent.StandardOutput.ReadToEnd().Split('\n').Where(l => l != "").ToList();
+            Assert.Equal("quit", agentLines.Last());
+            Assert.Contains("sent uninstall_result", agentLines);
+            Assert.Equal(agentLines.Count(l => l.StartsWith("sent ")), Regex.Matches(output.ToString(), "Client connected").Count);
         }
     }
 

@@ -5,7 +5,8 @@
 // at every detection:
 //   { "apps": [ { "id": "a1", "name": "Shield", "version": "2.1", "icon": "shield.exe,0" } ],
 //     "uninstalled": [ { "id": "a1", "exit_code": 0 } ] }
-// Messages are UTF-16 text, one a connection, as agentui's PipeClient and PipeServer use them.
+// Messages are UTF-16 text, one a connection, as agentui's PipeClient and PipeServer use them;
+// each is sent once the dialog has closed the connection of the one before.
 using System.IO.Pipes;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -58,6 +59,8 @@ static void Send(string type, JsonNode data)
         client.Connect(5000);
         client.Write(Encoding.Unicode.GetBytes(new JsonObject { ["msg_type"] = type, ["data"] = data }.ToJsonString()));
         client.Flush();
+        // The dialog takes one message a connection and then closes it; the next message waits for that.
+        client.CopyTo(Stream.Null);
         Console.WriteLine("sent " + type);
     }
     catch (Exception e)

@@ -2,10 +2,11 @@
  * Stand-in for the few Windows API functions that agentui.exe calls (kernel32, shell32, user32),
  * mapped for agentui.exe under Mono by the dllmap entries in its config.
  *
- * Named pipes are Mono's Unix sockets $TMPDIR/CoreFxPipe_<name>. A named event is a FIFO
- * $TMPDIR/<name> (backslashes as underscores) that the waiting process made and reads from:
- * OpenEvent fails when the FIFO is missing or nobody reads it, SetEvent writes a line to it.
- * The icon functions find no icon, so the caller falls back to its own.
+ * Named pipes are Mono's Unix sockets $TMPDIR/CoreFxPipe_<name>; WaitNamedPipe fails at once when
+ * there is none. A named event is a FIFO $TMPDIR/<name> (backslashes as underscores) that the
+ * waiting process made and reads from: OpenEvent fails when the FIFO is missing or nobody reads
+ * it, SetEvent writes a line to it. The icon functions find no icon, so the caller falls back to
+ * its own.
  */
 #include <fcntl.h>
 #include <stdint.h>
@@ -13,7 +14,6 @@
 #include <stdlib.h>
 #include <string.h>
 #include <sys/stat.h>
-#include <time.h>
 #include <unistd.h>
 
 static void temp_path(char *path, size_t size, const char *prefix, const char *name)
@@ -35,15 +35,8 @@ int WaitNamedPipe(const char *name, uint32_t timeout_ms)
         name += strlen(prefix);
     }
     temp_path(path, sizeof path, "CoreFxPipe_", name);
-    for (uint32_t waited = 0;; waited += 50) {
-        if (stat(path, &st) == 0 && S_ISSOCK(st.st_mode)) {
-            return 1;
-        }
-        if (waited >= timeout_ms) {
-            return 0;
-        }
-        nanosleep(&(struct timespec){ 0, 50 * 1000000L }, NULL);
-    }
+    /* A listening socket takes connections at once, so only a missing pipe fails, with no wait. */
+    return stat(path, &st) == 0 && S_ISSOCK(st.st_mode);
 }
 
 void *OpenEvent(uint32_t access, int inherit, const char *name)
