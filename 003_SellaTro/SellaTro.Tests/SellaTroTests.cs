@@ -7,6 +7,9 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Newtonsoft.Json.Linq;
+using SOS.SDK.Contracts.DataContracts.Enums;
+using SOS.SDK.Contracts.DataContracts.Jobs.Backup;
+using SOS.SDK.Contracts.DataContracts.Jobs.Recovery;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -61,9 +64,9 @@ public class SellaTroTests : IDisposable
     /// <summary>
     /// Runs Main while collecting each event it signals: two integers, then the JSON text.
     /// </summary>
-    private static List<JObject> Events(Func<int> run)
+    private static List<JObject> Events(Func<int> run, int exitCode = 0)
     {
-        var events = new List<JObject>();
+        var events = new List<string>();
         using (var memory = MemoryMappedFile.CreateOrOpen(@"Global\CbEventInfo", 10 * 1024))
         using (var view = memory.CreateViewStream())
         using (var signal = new EventWaitHandle(false, EventResetMode.AutoReset, @"Global\CbEventData"))
@@ -79,19 +82,19 @@ public class SellaTroTests : IDisposable
                     view.Position = 8;
                     var text = binary.ReadString();
                     mutex.ReleaseMutex();
-                    if (text != "" && (events.Count == 0 || events.Last().ToString() != JObject.Parse(text).ToString()))
+                    if (text != "" && (events.Count == 0 || events.Last() != text))
                     {
-                        events.Add(JObject.Parse(text));
+                        events.Add(text);
                     }
                 }
             });
             reader.Start();
-            Assert.Equal(0, run());
+            Assert.Equal(exitCode, run());
             done = true;
             reader.Join();
         }
 
-        return events;
+        return events.Select(JObject.Parse).ToList();
     }
 
     private string Stored(string file) => Path.Combine(_agent, "storage", file.TrimStart('/'));
@@ -134,8 +137,22 @@ public class SellaTroTests : IDisposable
     public void BackupFailsWhenTheAgentCannotRunIt()
     {
         File.Delete(Path.Combine(_agent, "backupset"));
-        Assert.Equal(-3, Main(out var output, "backup", "alice", "secret", "t"));
+        string output = null;
+        var failed = Events(() => Main(out output, "backup", "alice", "secret", "t"), -3).Last();
         Assert.Contains("backupset", output);
+        Assert.Equal(output.Trim(), (string)failed["data"]["jobState"]["errorMessage"]);
+    }
+
+    [Fact]
+    public void EventsStayJsonWithoutProgressAndWithQuotedErrors()
+    {
+        var backup = new SellaTro.CommandHandlerBackupNow(null, "t", false);
+        var started = JObject.Parse(backup.SerializeEvent(new OnlineBackupJobSessionContract { JobId = Guid.NewGuid(), StartedUtc = DateTime.UtcNow }, false));
+        Assert.Equal("Running", (string)started["data"]["jobState"]["sessionState"]);
+
+        var restore = new SellaTro.CommandHandlerRestore(null, "t", _dir, ConflictResolutionContract.Override);
+        var failed = JObject.Parse(restore.SerializeEvent(new RecoveryJobSessionContract { StartedUtc = DateTime.UtcNow, ErrorMessage = "C:\\a \"b\"\n" }, true));
+        Assert.Equal("C:\\a \"b\"\n", (string)failed["data"]["jobState"]["errorMessage"]);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using SOS.SDK.Contracts.DataContracts.Enums;
 using System;
 using System.Security.Principal;
+using System.Web;
 
 namespace SellaTro
 {
@@ -40,7 +41,9 @@ namespace SellaTro
                 // RunOnlineBackupJob are not lost.
                 using (var listenerBackup = InfrascaleClient.Get().ListenOnlineBackupJob(OnStarted, OnProgress, null, OnCompleted))
                 {
-                    String windowsUser = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
+                    String windowsUser;
+                    using (var identity = System.Security.Principal.WindowsIdentity.GetCurrent())
+                        windowsUser = identity.Name;
 
                     var req = new SOS.SDK.Contracts.DataContracts.Requests.RunOnlineBackupJobRequest
                     {
@@ -130,12 +133,12 @@ namespace SellaTro
 
                 if (progress.ErrorMessage != null)
                 {
-                    contractState += $",\"errorMessage\":\"{progress.ErrorMessage}\"";
+                    contractState += $",\"errorMessage\":\"{HttpUtility.JavaScriptStringEncode(progress.ErrorMessage)}\"";
                 }
 
-                // The trailing comma always precedes the progress block, so with no Progress the
-                // object ends in a comma before its closing brace.
-                contractState += "},";
+                // A comma precedes the progress block; with no Progress the data object is closed
+                // here instead.
+                contractState += progress.Progress != null ? "}," : "}}";
 
                 contract += contractState;
 

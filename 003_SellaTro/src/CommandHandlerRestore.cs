@@ -11,6 +11,7 @@ using SOS.SDK.Tools.Listeners.AggregatedListeners;
 using SOS.SDK.Tools.Listeners;
 using System.Diagnostics;
 using System.Security.Principal;
+using System.Web;
 
 namespace SellaTro
 {
@@ -159,8 +160,8 @@ namespace SellaTro
         void OnCompleted(RecoveryJobSessionContract completed)
         {
             Console.WriteLine("Restore - OnCompleted: {0}, account: {1}, error message: {2}", completed.JobId, completed.AccountLogin, completed.ErrorMessage != null ? completed.ErrorMessage : "null");
-            // Progress is dereferenced without a null check here, unlike SerializeEvent.
-            Console.WriteLine("\tRestore of {0} file(s) is completed.", completed.Progress.Total.Count);
+            // A job that ends without progress data reports 0 files.
+            Console.WriteLine("\tRestore of {0} file(s) is completed.", completed.Progress?.Total.Count ?? 0);
 
             // Convert to json string
             string jsonString = SerializeEvent(completed, true);
@@ -190,8 +191,8 @@ namespace SellaTro
         }
 
         /// <summary>
-        /// Builds the event by string formatting rather than a serializer; text fields such as the
-        /// error message are inserted without escaping.
+        /// Builds the event by string formatting rather than a serializer; the error message is
+        /// escaped as a JSON string.
         /// </summary>
         public string SerializeEvent(RecoveryJobSessionContract progress, bool completed)
         {
@@ -222,7 +223,7 @@ namespace SellaTro
             
             if (progress.ErrorMessage != null)
             {
-                jobStateString += String.Format(@",""errorMessage"":""{0}""", progress.ErrorMessage);
+                jobStateString += String.Format(@",""errorMessage"":""{0}""", HttpUtility.JavaScriptStringEncode(progress.ErrorMessage));
             }
 
             // Closes jobState; the data object is still open at this point.

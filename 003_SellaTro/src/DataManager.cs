@@ -103,22 +103,26 @@ namespace SellaTro
                     // lock mutex
                     if(_mutex != null)
                         _mutex.WaitOne();
-                    
-                    writer.BaseStream.Position = position;
-                    // Each event is two 4-byte integers followed by a length-prefixed string, so
-                    // the data begins at byte 8.
-                    writer.Write(1);
-                    writer.Write(0);
-                    writer.Write(data);
-                    
 
-                    // set event
-                    if (_eventHandle != null)
-                        _eventHandle.Set();
+                    try
+                    {
+                        writer.BaseStream.Position = position;
+                        // Each event is two 4-byte integers followed by a length-prefixed string,
+                        // so the data begins at byte 8.
+                        writer.Write(1);
+                        writer.Write(0);
+                        writer.Write(data);
 
-                    // unlock mutex
-                    if (_mutex != null)
-                        _mutex.ReleaseMutex();
+                        // set event
+                        if (_eventHandle != null)
+                            _eventHandle.Set();
+                    }
+                    finally
+                    {
+                        // unlock mutex, also when the write failed
+                        if (_mutex != null)
+                            _mutex.ReleaseMutex();
+                    }
                 }
             }
             catch
@@ -129,8 +133,7 @@ namespace SellaTro
         }
 
         /// <summary>
-        /// Never returns: it loops forever, overwriting data each round, and the out value is never
-        /// seen by the caller.
+        /// Waits for the next event and returns the string it carries.
         /// </summary>
         public void ReadDataFromSharedMemory(out string data)
         {
@@ -150,14 +153,14 @@ namespace SellaTro
                     if (_mutex != null)
                         _mutex.WaitOne();
 
-                    // This reads a string at offset 0, whereas the writer puts two integers before
-                    // the string, so both sides must agree on the layout.
-                    reader.BaseStream.Position = 0;
+                    // The writer puts two 4-byte integers before the string, so it begins at byte 8.
+                    reader.BaseStream.Position = 8;
                     data = reader.ReadString();
 
                     // unlock mutex
                     if (_mutex != null)
                         _mutex.ReleaseMutex();
+                    return;
                 }
             }
         }
