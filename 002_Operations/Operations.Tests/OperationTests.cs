@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Operations;
 using Operations.Logger;
@@ -108,6 +109,9 @@ public class OperationTests
             op.WarnEx(new Exception("outer", new Exception("inner")), "warn");
             Assert.Equal("fatal {x}", op.FatalEx("fatal {x}"));
 
+            op.Error(new Exception("bad {x}"), "saving {0}", "a");
+            op.Fatal(new Exception("bad {x}"), "saving {0}", "b");
+
             Operation.Settings.LogLevel = LogLevel.Debug;
             op.Debug("now {0}", "debug");
         }
@@ -118,6 +122,8 @@ public class OperationTests
         Assert.Contains("FATAL Operation: Progress: fatal {x}", Log);
         Assert.Contains("DEBUG Operation: Progress: now debug", Log);
         Assert.Contains("DEBUG    : Progress: now debug", _console.ToString());
+        Assert.Contains("ERROR Operation: Progress: saving a: bad", Log);
+        Assert.Contains("FATAL Operation: Progress: saving b: bad", Log);
     }
 
     [Fact]
@@ -182,6 +188,7 @@ public class OperationTests
     public void AppWorkingOperationWritesBannersWorkingLineAndStatistics()
     {
         Operation.Settings.LogLevel = LogLevel.Debug;
+        System.Threading.Timer statisticsTimer;
         using (var app = new AppWorkingOperation())
         {
             Assert.Equal("", Log);
@@ -197,7 +204,10 @@ public class OperationTests
             }
 
             Assert.Throws<ArgumentOutOfRangeException>(() => app.SetLogStatisticsPeriod(TimeSpan.FromSeconds(59)));
+            statisticsTimer = (System.Threading.Timer)typeof(AppWorkingOperation).GetField("_logStatisticsTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app);
         }
+
+        Assert.False(statisticsTimer.Change(0, System.Threading.Timeout.Infinite));
 
         var log = Log;
         Assert.Contains("=== STARTED ===", log);

@@ -26,6 +26,7 @@ namespace Operations
         private TimeSpan _logStatisticsPeriod = TimeSpan.FromMinutes(15);
         private Timer _stillWorkingTimer;
         private Timer _logStatisticsTimer;
+        private bool _finished;
         private const string WhiteSpace = "            ";
 
         /// <summary>
@@ -77,12 +78,18 @@ namespace Operations
 
         /// <summary>
         /// One-shot timer chain: each tick publishes and then schedules the next tick, so ticks
-        /// never overlap even if Publish is slow.
+        /// never overlap even if Publish is slow. No tick is scheduled once Dispose has begun.
         /// </summary>
         private void StillWorking(object state)
         {
             Publish();
-            _stillWorkingTimer = new Timer(StillWorking, null, _stillWorkingPeriod, Timeout.InfiniteTimeSpan);
+            lock (_syncObj)
+            {
+                if (!_finished)
+                {
+                    _stillWorkingTimer = new Timer(StillWorking, null, _stillWorkingPeriod, Timeout.InfiniteTimeSpan);
+                }
+            }
         }
 
         protected override void OnPublished()
@@ -127,15 +134,26 @@ namespace Operations
         private void LogStatistics(object state)
         {
             Statistics.Report();
-            _logStatisticsTimer = new Timer(LogStatistics, null, _logStatisticsPeriod, Timeout.InfiniteTimeSpan);
+            lock (_syncObj)
+            {
+                if (!_finished)
+                {
+                    _logStatisticsTimer = new Timer(LogStatistics, null, _logStatisticsPeriod, Timeout.InfiniteTimeSpan);
+                }
+            }
         }
 
         protected override void Dispose(bool disposing)
         {
-            // The timer is stopped before the finish banner, so a pending tick cannot overwrite
-            // Message. A tick already running may still create a new timer.
-            _stillWorkingTimer?.Dispose();
-            
+            // The timers are stopped before the finish banner, so a pending tick cannot overwrite
+            // Message, and a tick already running schedules no new one.
+            lock (_syncObj)
+            {
+                _finished = true;
+                _stillWorkingTimer?.Dispose();
+                _logStatisticsTimer?.Dispose();
+            }
+
             Message = $@"
 
 {WhiteSpace}===================== FINISHED =====================

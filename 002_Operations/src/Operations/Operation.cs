@@ -597,17 +597,15 @@ namespace Operations
                 if (IsFatalEnabled)
                 {
                     PublishIfNotPublished();
-                    // When the level is enabled, format is replaced by the full progress line, and
-                    // that line becomes the statistics key. When the level is disabled, the raw
-                    // format is the key.
-                    format = GetPublishLogMessage(format, args);
+                    var msg = GetPublishLogMessage(format, args);
 
-                    Report(FatalReportMessage, format);
-                    Log.Fatal(format);
+                    Report(FatalReportMessage, msg);
+                    Log.Fatal(msg);
                 }
 
                 if (Settings.AllowCollectStatistics)
                 {
+                    // The raw format is the key, so repeated errors are counted together.
                     StatisticsItem?.Error(format);
                 }
             }
@@ -624,7 +622,7 @@ namespace Operations
                 if (IsFatalEnabled)
                 {
                     PublishIfNotPublished();
-                    format = GetPublishLogMessage(format + ": " + exception.GetAllMessages(), args);
+                    format = GetPublishLogMessage(format + ": " + (args?.Length > 0 ? exception.GetAllMessages().EscapeBraces() : exception.GetAllMessages()), args);
 
                     Report(FatalReportMessage, format);
                     Log.Fatal(exception, format);
@@ -717,16 +715,15 @@ namespace Operations
                 if (IsErrorEnabled)
                 {
                     PublishIfNotPublished();
-                    format = GetPublishLogMessage(format, args);
+                    var msg = GetPublishLogMessage(format, args);
 
-                    Report(ErrorReportMessage, format);
-                    Log.Error(format);
+                    Report(ErrorReportMessage, msg);
+                    Log.Error(msg);
                 }
 
                 if (Settings.AllowCollectStatistics)
                 {
-                    // Like Fatal, the key is either the formatted line or the raw format,
-                    // depending on whether Error is enabled.
+                    // Like Fatal, the raw format is the key.
                     StatisticsItem?.Error(format);
                 }
             }
@@ -743,7 +740,7 @@ namespace Operations
                 if (IsErrorEnabled)
                 {
                     PublishIfNotPublished();
-                    format = GetPublishLogMessage(format + ": " + exception.GetAllMessages(), args);
+                    format = GetPublishLogMessage(format + ": " + (args?.Length > 0 ? exception.GetAllMessages().EscapeBraces() : exception.GetAllMessages()), args);
 
                     Report(ErrorReportMessage, format);
                     Log.Error(exception, format);
@@ -859,7 +856,7 @@ namespace Operations
                 }
 
                 PublishIfNotPublished();
-                format = GetPublishLogMessage(format + ": " + exception.GetAllMessages(), args);
+                format = GetPublishLogMessage(format + ": " + (args?.Length > 0 ? exception.GetAllMessages().EscapeBraces() : exception.GetAllMessages()), args);
 
                 Report(DebugReportMessage, format);
                 Log.Debug(exception, format);
@@ -964,7 +961,7 @@ namespace Operations
                 }
 
                 PublishIfNotPublished();
-                format = GetPublishLogMessage(format + ": " + exception.GetAllMessages(), args);
+                format = GetPublishLogMessage(format + ": " + (args?.Length > 0 ? exception.GetAllMessages().EscapeBraces() : exception.GetAllMessages()), args);
 
                 Report(WarnReportMessage, format);
                 Log.Warn(exception, format);
@@ -1069,7 +1066,7 @@ namespace Operations
                 }
 
                 PublishIfNotPublished();
-                format = GetPublishLogMessage(format + ": " + exception.GetAllMessages(), args);
+                format = GetPublishLogMessage(format + ": " + (args?.Length > 0 ? exception.GetAllMessages().EscapeBraces() : exception.GetAllMessages()), args);
 
                 Report(InfoReportMessage, format);
                 Log.Info(exception, format);
