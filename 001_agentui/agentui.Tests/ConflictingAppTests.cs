@@ -75,8 +75,11 @@ public class ConflictingAppTests
             for (var i = 0; i < 100 && !Printed("programs panel opened"); i++) System.Threading.Thread.Sleep(100);
             Assert.True(Printed("appwiz.cpl: the programs panel opened"));
 
-            File.WriteAllText(apps, "{ " + list + @", ""uninstalled"": [ { ""id"": ""a1"", ""exit_code"": 0 } ] }");
+            File.WriteAllText(apps, "{ " + list + @", ""uninstalled"": [ { ""id"": ""a1"", ""exit_code"": 0 }, { ""id"": ""a2"", ""exit_code"": 3010 }, { ""id"": ""a3"", ""exit_code"": 0 } ] }");
             Assert.True(AgentUi.Shows("The application has been uninstalled", 20));
+            // Detection has stopped, so no later list brings the list's texts back.
+            System.Threading.Thread.Sleep(5500);
+            Assert.True(AgentUi.Shows("The application has been uninstalled", 1));
 
             AgentUi.Click("MIDALIN Business Center", 549, 353, 274, 307);
             Assert.Equal(0, AgentUi.Exit(dialog, 20));
@@ -97,31 +100,33 @@ public class ConflictingAppTests
             var appList = Field<Panel>(dialog, "appList");
             Receive(dialog, @"{ ""msg_type"": ""av_products"", ""data"": { ""apps"": [ { ""id"": ""a"", ""name"": ""Alpha"", ""version"": ""1"", ""state"": 1 },
                 { ""id"": ""b"", ""name"": ""Beta"", ""version"": ""2"" }, { ""id"": ""c"", ""name"": ""Gamma"", ""version"": ""3"", ""state"": 1 } ] } }");
-            Assert.Equal(new[] { "", "Alpha", "1", "", "Beta", "2", "", "Gamma", "3" }, appList.Controls.Cast<Control>().Select(c => c is Label ? c.Text : "").ToArray());
+            string[] Rows() => appList.Controls.Cast<Control>().Select(c => c is Label ? c.Text : "").ToArray();
+            Assert.Equal(new[] { "", "Alpha", "1", "Uninstalling", "", "Beta", "2", "Installed", "", "Gamma", "3", "Uninstalling" }, Rows());
             Assert.True(Field<CustomScrollBar>(dialog, "m_customScrollBar").Visible);
 
             // A payload that does not fit, and text that is no JSON, leave the list as it was.
             Receive(dialog, @"{ ""msg_type"": ""av_products"", ""data"": { ""apps"": 5 } }");
             Assert.Throws<TargetInvocationException>(() => Receive(dialog, "not json"));
-            Assert.Equal(9, appList.Controls.Count);
+            Assert.Equal(12, appList.Controls.Count);
 
             AppState State(string id) => Field<AppCollection>(dialog, "m_appCollection").apps.First(a => a.id == id).state;
             Receive(dialog, @"{ ""msg_type"": ""uninstall_result"", ""data"": { ""id"": ""b"", ""exit_code"": 3010 } }");
             Assert.Equal(AppState.REBOOT_REQUIRED, State("b"));
             Receive(dialog, @"{ ""msg_type"": ""uninstall_result"", ""data"": { ""id"": ""a"", ""exit_code"": 1603 } }");
             Assert.Equal(AppState.UNINSTALL_FAILED, State("a"));
-            Assert.Contains(appList, dialog.Controls.Cast<Control>());
-
-            // The last app that was uninstalling is done: the all-clear view.
             Receive(dialog, @"{ ""msg_type"": ""uninstall_result"", ""data"": { ""id"": ""c"", ""exit_code"": 0 } }");
             Assert.Equal(AppState.UNINSTALLED, State("c"));
-            Assert.DoesNotContain(appList, dialog.Controls.Cast<Control>());
-            Assert.Equal("The application has been uninstalled", Field<Label>(dialog, "title").Text);
+            Assert.Equal(new[] { "Process cancelled, please try again.", "Reboot required", "Uninstalled" }, Rows().Where((t, i) => i % 4 == 3).ToArray());
 
-            // With no app left, detection stops.
+            // An app whose uninstall failed is still there: no all-clear view yet.
+            Assert.Contains(appList, dialog.Controls.Cast<Control>());
+
+            // With no app left, detection stops and the all-clear view shows.
             Assert.True(Field<Timer>(dialog, "m_timer").Enabled);
             Receive(dialog, @"{ ""msg_type"": ""av_products"", ""data"": { ""apps"": [] } }");
             Assert.False(Field<Timer>(dialog, "m_timer").Enabled);
+            Assert.DoesNotContain(appList, dialog.Controls.Cast<Control>());
+            Assert.Equal("The application has been uninstalled", Field<Label>(dialog, "title").Text);
         }
     }
 

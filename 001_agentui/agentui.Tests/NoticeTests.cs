@@ -159,7 +159,7 @@ public class NoticeTests
     [InlineData(435, 377, 100)]
     public void RemoteAccessPromptAnswersAllowRejectOrTimeout(int x, int y, int exitCode)
     {
-        using (var process = AgentUi.Start("-dialog", "prc", "-timeout", x == 0 ? "3" : "60", "-email", "it@example.test", "-message", "help"))
+        using (var process = AgentUi.Start("-dialog", "prc", "-timeout", x == 0 ? "3" : "0", "-email", "it@example.test", "-message", "help"))
         {
             if (x != 0)
             {

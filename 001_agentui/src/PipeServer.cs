@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Pipes;
 using System.Text;
 using System.Threading;
@@ -44,12 +45,13 @@ public class PipeServer
 
                 try
                 {
-                    byte[] buffer = new byte[4096];
-                    // One Read of at most 4096 bytes, so a longer message arrives cut short.
-                    int bytesRead = server.Read(buffer, 0, buffer.Length);
-                    if (bytesRead > 0)
+                    var buffer = new MemoryStream();
+                    // Reads until the client closes its end, so a message of any length arrives
+                    // whole.
+                    server.CopyTo(buffer);
+                    if (buffer.Length > 0)
                     {
-                        string message = Encoding.Unicode.GetString(buffer, 0, bytesRead);
+                        string message = Encoding.Unicode.GetString(buffer.ToArray());
                         if (messageHandlerCb != null)
                         {
                             // Runs on the server thread, not the UI thread; a handler exception is

@@ -8,6 +8,7 @@
 // Messages are UTF-16 text, one a connection, as agentui's PipeClient and PipeServer use them;
 // each is sent once the dialog has closed the connection of the one before.
 using System.IO.Pipes;
+using System.Net.Sockets;
 using System.Text;
 using System.Text.Json.Nodes;
 
@@ -53,18 +54,35 @@ while (true)
 
 static void Send(string type, JsonNode data)
 {
-    try
+    // A connection that reaches the dialog's pipe as the dialog closes it is reset unread; the
+    // message then goes again.
+    var message = Encoding.Unicode.GetBytes(new JsonObject { ["msg_type"] = type, ["data"] = data }.ToJsonString());
+    for (var attempt = 1; ; attempt++)
     {
-        using var client = new NamedPipeClientStream(".", "garsavoBusinessAgentUI", PipeDirection.InOut);
-        client.Connect(5000);
-        client.Write(Encoding.Unicode.GetBytes(new JsonObject { ["msg_type"] = type, ["data"] = data }.ToJsonString()));
-        client.Flush();
-        // The dialog takes one message a connection and then closes it; the next message waits for that.
-        client.CopyTo(Stream.Null);
-        Console.WriteLine("sent " + type);
-    }
-    catch (Exception e)
-    {
-        Console.WriteLine($"{type} not sent: {e.Message}");
+        try
+        {
+            using var client = new NamedPipeClientStream(".", "garsavoBusinessAgentUI", PipeDirection.InOut);
+            client.Connect(5000);
+            client.Write(message);
+            client.Flush();
+            // The dialog reads a message up to the end of the sender's side, so only that side is
+            // shut down; the next message waits until the dialog has taken this one and closed the
+            // connection.
+            using (var socket = new Socket(new SafeSocketHandle(client.SafePipeHandle.DangerousGetHandle(), false)))
+            {
+                socket.Shutdown(SocketShutdown.Send);
+            }
+            client.CopyTo(Stream.Null);
+            Console.WriteLine("sent " + type);
+            return;
+        }
+        catch (IOException) when (attempt < 5)
+        {
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine($"{type} not sent: {e.Message}");
+            return;
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace agentui
         private CustomScrollBar m_customScrollBar;
         private System.Windows.Forms.Timer m_timer;
         /// <summary>
-        /// Read by the UI timer; written only from the UI thread in PopulateAppsList.
+        /// Read by the UI timer; written only from the UI thread when the all-clear view is shown.
         /// </summary>
         private volatile bool m_allAppsUninstalled;
         private Dictionary<Control, Point> m_originalLocations;
@@ -252,6 +252,16 @@ namespace agentui
                     // name label's height.
                     version.Location = new Point(52, m_appsCount * APPLIST_ENTRY_HEIGHT + name.Height);
                     appList.Controls.Add(version);
+
+                    // app state, found by its Tag when an uninstall result arrives
+                    var status = new Label();
+                    status.Tag = app.id;
+                    status.Text = AppStateToString(app.state);
+                    status.Font = version.Font;
+                    status.ForeColor = version.ForeColor;
+                    status.Width = labelWidth - version.Width;
+                    status.Location = new Point(version.Right, version.Top);
+                    appList.Controls.Add(status);
 
                     m_appsCount++;
                 }
@@ -472,13 +482,13 @@ namespace agentui
                     bool allAppsUninstalled;
                     lock (m_lock)
                     {
-                        // atomically check and set if all apps are uninstalled
-                        allAppsUninstalled = m_appCollection.apps.Find(item => item.state == AppState.UNINSTALLING) == null;
+                        // atomically check and set if all apps are uninstalled, some pending a reboot
+                        allAppsUninstalled = m_appCollection.apps.All(item => item == null || item.state == AppState.UNINSTALLED || item.state == AppState.REBOOT_REQUIRED);
                     }
-                    // check if all apps are uninstalled
+                    // check if all apps are uninstalled; then detection stops as with an empty list
                     if (allAppsUninstalled)
                     {
-                        this.BeginInvoke(new Action(() => { ShowOkStatus(); }));
+                        this.BeginInvoke(new Action(() => { m_allAppsUninstalled = true; m_timer.Stop(); ShowOkStatus(); }));
                     }
                 }
                 catch (Exception)
@@ -506,7 +516,7 @@ namespace agentui
         {
             lock (m_lock)
             {
-                var app = m_appCollection.apps.Find(item => item.id == id);
+                var app = m_appCollection.apps.Find(item => item?.id == id);
                 if (app == null)
                 {
                     return;
@@ -516,8 +526,7 @@ namespace agentui
                 Control statusLabel = null;
                 foreach (Control c in appList.Controls)
                 {
-                    // Matches a row control whose Tag equals the app id; rows built by
-                    // PopulateAppsList set no Tag, so the lookup finds nothing for them.
+                    // Matches the row's status label, whose Tag is the app id.
                     if (c.Tag != null && c.Tag.ToString() == id)
                     {
                         statusLabel = c;

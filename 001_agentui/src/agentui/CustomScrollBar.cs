@@ -53,6 +53,7 @@ namespace agentui
                 path.AddLine(new Point(0, thumbHeight - radius + thumbY), new Point(0, radius + thumbY));
                 path.CloseFigure();
                 g.FillPath(thumbBrush, path);
+                path.Dispose();
             }
         }
 

@@ -39,6 +39,7 @@ namespace agentui
                 // rejected by Timer.
                 timer.Interval = timeout * 1000;
                 timer.Start();
+                FormClosed += (s, a) => timer.Dispose();
             }
             title.Text = agentui.Properties.strings.DeviceBlocked;
             description.Text = agentui.Properties.strings.DeviceBlockedDescription;

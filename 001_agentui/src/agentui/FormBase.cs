@@ -155,11 +155,14 @@ namespace agentui
                 return;
             }
             var clr = Color.FromArgb(36, 36, 36);
-            var pen = new Pen(clr);
-            pen.Width = 6;
-            pen.LineJoin = LineJoin.Round;
-            e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
-            e.Graphics.DrawPath(pen, GetBorderPath(new Rectangle(0, 0, this.Width - 1, this.Height - 1), 20));
+            using (var pen = new Pen(clr))
+            using (var path = GetBorderPath(new Rectangle(0, 0, this.Width - 1, this.Height - 1), 20))
+            {
+                pen.Width = 6;
+                pen.LineJoin = LineJoin.Round;
+                e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+                e.Graphics.DrawPath(pen, path);
+            }
         }
 
         /// <summary>

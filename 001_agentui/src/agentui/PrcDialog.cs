@@ -53,7 +53,7 @@ namespace agentui
             if (IsSelsarex)
             {
                 ((PictureBox)Controls["prcLogo"]).Image = Resources.selsarexPrcLogo_Image;
-                ((Button)Controls["acceptBtn"]).BackgroundImage = Resources.selsarexRejectBtn_BackgroundImage;
+                ((Button)Controls["acceptBtn"]).BackgroundImage = Resources.selsarexAcceptBtn_BackgroundImage;
                 ((Button)Controls["rejectBtn"]).BackgroundImage = Resources.selsarexRejectBtn_BackgroundImage;
             }
         }
@@ -94,7 +94,7 @@ namespace agentui
 
         /// <summary>
         /// With timeout 3: load shows 3, ticks show 2 then 1, and the process exits with Timeout on
-        /// the tick showing 1.
+        /// the tick showing 1. A timeout of 0 has no countdown and never exits here.
         /// </summary>
         private void OnTimedEvent(Object source, EventArgs e)
         {
@@ -103,13 +103,13 @@ namespace agentui
             if (timeout > 0)
             {
                 timeout--;
-            }
 
-            // Time is out, return UiResponse.Timeout exit code
-            if (timeout <= 0)
-            {
-                Environment.Exit(UiResponse.Timeout);
-                return;
+                // Time is out, return UiResponse.Timeout exit code
+                if (timeout <= 0)
+                {
+                    Environment.Exit(UiResponse.Timeout);
+                    return;
+                }
             }
         }
 

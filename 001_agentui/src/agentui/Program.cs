@@ -70,6 +70,7 @@ namespace agentui
             if (key != null)
             {
                 langCode = (int)key.GetValue("LangCode", 0);
+                key.Dispose();
             }
 
             // get language from langCode based on http://msdn.microsoft.com/en-us/library/39cwe7zf(v=vs.85).aspx

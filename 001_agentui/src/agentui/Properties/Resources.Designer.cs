@@ -100,6 +100,16 @@ namespace agentui.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        internal static System.Drawing.Bitmap selsarexAcceptBtn_BackgroundImage {
+            get {
+                object obj = ResourceManager.GetObject("selsarexAcceptBtn_BackgroundImage", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         internal static System.Drawing.Bitmap selsarexHideBtn_Image {
             get {
                 object obj = ResourceManager.GetObject("selsarexHideBtn_Image", resourceCulture);
