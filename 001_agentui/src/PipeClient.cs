@@ -47,9 +47,8 @@ public class PipeClient
             client.Connect();
 
             byte[] payload = Encoding.Unicode.GetBytes(message);
-            int len = payload.Length;
 
-            client.Write(payload, 0, len);
+            client.Write(payload, 0, payload.Length);
             client.Flush();
 
             // ErrOk is set only after Flush returns, so any throw before it leaves ErrWriteFile.

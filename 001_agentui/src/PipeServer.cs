@@ -11,7 +11,7 @@ using System.Threading;
 public class PipeServer
 {
     private readonly string m_pipeName;
-    public delegate void MessageHandler(string something);
+    public delegate void MessageHandler(string message);
     public event MessageHandler messageHandlerCb;
 
     public PipeServer(string pipeName)

@@ -131,8 +131,8 @@ namespace agentui
                 // apps give 4*50 - 100 = 100 hidden pixels, so Value 50 shifts every row up by 50.
                 // With 2 or fewer apps this is zero or negative, which is why the bar is hidden
                 // then.
-                var ah = APPLIST_ENTRY_HEIGHT * m_appsCount - appList.Height;
-                var pos = m_customScrollBar.Value * ah / 100;
+                var hiddenHeight = APPLIST_ENTRY_HEIGHT * m_appsCount - appList.Height;
+                var pos = m_customScrollBar.Value * hiddenHeight / 100;
 
                 foreach (Control c in appList.Controls)
                 {

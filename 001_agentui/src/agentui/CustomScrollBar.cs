@@ -34,11 +34,6 @@ namespace agentui
             Graphics g = e.Graphics;
             g.SmoothingMode = SmoothingMode.AntiAlias;
 
-            // Track (background or track bar)
-            using (SolidBrush trackBrush = new SolidBrush(Color.Yellow))
-            {
-            }
-
             // Thumb – Calculate the thumb's position based on thumbY and thumbHeight
             using (SolidBrush thumbBrush = new SolidBrush(Color.FromArgb(58, 64, 74)))
             {

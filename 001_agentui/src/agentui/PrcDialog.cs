@@ -30,7 +30,7 @@ namespace agentui
             {
                 return;
             }
-            messageLbn.Text = "\"" + message + "\"";
+            messageLbl.Text = "\"" + message + "\"";
         }
 
         public void SetTimeout(int timeout)
@@ -150,7 +150,7 @@ namespace agentui
         private void InitializeComponent()
         {
             title = new Label();
-            messageLbn = new Label();
+            messageLbl = new Label();
             countdown = new Label();
             selsarexLogo = new PictureBox();
             velrarenLogo = new PictureBox();
@@ -178,16 +178,16 @@ namespace agentui
             title.Text = "Your IT administrator (it.admin@corp.example)\r\n wants to remotely access your device";
             title.TextAlign = ContentAlignment.MiddleCenter;
             // 
-            // messageLbn
+            // messageLbl
             // 
-            messageLbn.Font = new Font("Arial", 10F);
-            messageLbn.ForeColor = Color.Gainsboro;
-            messageLbn.Location = new Point(11, 180);
-            messageLbn.Margin = new Padding(2, 0, 2, 0);
-            messageLbn.Name = "messageLbn";
-            messageLbn.Size = new Size(665, 97);
-            messageLbn.TabIndex = 10;
-            messageLbn.TextAlign = ContentAlignment.MiddleCenter;
+            messageLbl.Font = new Font("Arial", 10F);
+            messageLbl.ForeColor = Color.Gainsboro;
+            messageLbl.Location = new Point(11, 180);
+            messageLbl.Margin = new Padding(2, 0, 2, 0);
+            messageLbl.Name = "messageLbl";
+            messageLbl.Size = new Size(665, 97);
+            messageLbl.TabIndex = 10;
+            messageLbl.TextAlign = ContentAlignment.MiddleCenter;
             // 
             // countdown
             // 
@@ -308,7 +308,7 @@ namespace agentui
             Controls.Add(hideBtn);
             Controls.Add(prcLogo);
             Controls.Add(countdown);
-            Controls.Add(messageLbn);
+            Controls.Add(messageLbl);
             Controls.Add(midalinLogo);
             Controls.Add(title);
             Controls.Add(rejectBtn);
@@ -334,7 +334,7 @@ namespace agentui
         private System.Windows.Forms.Button rejectBtn;
         private System.Windows.Forms.Label title;
         private System.Windows.Forms.PictureBox midalinLogo;
-        private System.Windows.Forms.Label messageLbn;
+        private System.Windows.Forms.Label messageLbl;
         private System.Windows.Forms.Label countdown;
         private System.Windows.Forms.PictureBox prcLogo;
         private System.Windows.Forms.PictureBox hideBtn;
