@@ -29,7 +29,7 @@ public static class OperationExt
     /// <param name="delayedPublish">Если указано, то сообщение будет будет направлено в лог только после окончания операции. В противном случае будет направлено сразу-же в момент создания операции</param>
     /// <param name="args">Дополнительные производственные параметры метода</param>
     /// <param name="methodName">Can be omitted and automatically filled using MethodName</param>
-    public static Operation Operation(this object owner, long itemsCount = 0, [CallerMemberName]string methodName = null, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.INFO, ILog log = null, bool delayedPublish = false, params object[] args)
+    public static Operation Operation(this object owner, long itemsCount = 0, [CallerMemberName]string methodName = null, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.Info, ILog log = null, bool delayedPublish = false, params object[] args)
     {
         // The caller's member name is filled by the compiler, so null here means the caller passed
         // null explicitly rather than leaving the argument out.
@@ -41,7 +41,7 @@ public static class OperationExt
         methodName = AddParamsToMethodName(methodName, args);
         return owner.Operation(methodName, itemsCount, reportLogMode, logLevel, log, delayedPublish);
     }
-    public static Operation Operation(this object owner, string name,     long itemsCount = 0, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.INFO, ILog log = null, bool delayedPublish = false, params object[] args)
+    public static Operation Operation(this object owner, string name,     long itemsCount = 0, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.Info, ILog log = null, bool delayedPublish = false, params object[] args)
     {
         // The log is resolved before the Operation is built, because GetLog also makes an
         // Operation owner the current operation.
@@ -64,7 +64,7 @@ public static class OperationExt
     /// <param name="delayedPublish">Если указано, то сообщение будет будет направлено в лог только после окончания операции. В противном случае будет направлено сразу-же в момент создания операции</param>
     /// <param name="args">Дополнительные производственные параметры метода</param>
     /// <param name="methodName">Can be omitted and automatically filled using MethodName</param>
-    public static void Operation(this object owner, Action operation, long itemsCount = 0, [CallerMemberName]string methodName = null, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.INFO, ILog log = null, bool delayedPublish = false, params object[] args)
+    public static void Operation(this object owner, Action operation, long itemsCount = 0, [CallerMemberName]string methodName = null, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.Info, ILog log = null, bool delayedPublish = false, params object[] args)
     {
         // The explicit null check keeps a passed-in null from reaching AddParamsToMethodName and
         // being logged as an empty name.
@@ -76,7 +76,7 @@ public static class OperationExt
         // which does the actual logging work.
         owner.Operation(methodName, operation, itemsCount, reportLogMode, logLevel, log, delayedPublish);
     }
-    public static void Operation(this object owner, string name, Action operation,    long itemsCount = 0, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.INFO, ILog log = null, bool delayedPublish = false, params object[] args)
+    public static void Operation(this object owner, string name, Action operation,    long itemsCount = 0, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.Info, ILog log = null, bool delayedPublish = false, params object[] args)
     {
         // Log lookup order: the explicit log, then the owner's own log when it implements ILogged,
         // then the log from Settings.
@@ -115,7 +115,7 @@ public static class OperationExt
     /// <param name="delayedPublish">Если указано, то сообщение будет будет направлено в лог только после окончания операции. В противном случае будет направлено сразу-же в момент создания операции</param>
     /// <param name="args">Дополнительные производственные параметры метода</param>
     /// <param name="methodName">Can be omitted and automatically filled using MethodName</param>
-    public static T Operation<T>(this object owner, Func<T> operation, long itemsCount = 0, [CallerMemberName]string methodName = null, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.INFO, ILog log = null, bool delayedPublish = false, params object[] args)
+    public static T Operation<T>(this object owner, Func<T> operation, long itemsCount = 0, [CallerMemberName]string methodName = null, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.Info, ILog log = null, bool delayedPublish = false, params object[] args)
     {
         if (methodName == null)
             throw new ArgumentNullException(nameof(methodName));
@@ -123,7 +123,7 @@ public static class OperationExt
         methodName = AddParamsToMethodName(methodName, args);
         return owner.Operation(methodName, operation, itemsCount, reportLogMode, logLevel, log, delayedPublish);
     }
-    public static T Operation<T>(this object owner, string name, Func<T> operation, long itemsCount = 0, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.INFO, ILog log = null, bool delayedPublish = false, params object[] args)
+    public static T Operation<T>(this object owner, string name, Func<T> operation, long itemsCount = 0, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.Info, ILog log = null, bool delayedPublish = false, params object[] args)
     {
         log = GetLog(owner, log);
         name = AddParamsToMethodName(name, args);
@@ -155,7 +155,7 @@ public static class OperationExt
     /// <param name="delayedPublish">Если указано, то сообщение будет будет направлено в лог только после окончания операции. В противном случае будет направлено сразу-же в момент создания операции</param>
     /// <param name="args">Дополнительные производственные параметры метода</param>
     /// <param name="methodName">Can be omitted and automatically filled using MethodName</param>
-    public static void Operation(this object owner, Action<Operation> operation, long itemsCount = 0, [CallerMemberName]string methodName = null, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.INFO, ILog log = null, bool delayedPublish = false, params object[] args)
+    public static void Operation(this object owner, Action<Operation> operation, long itemsCount = 0, [CallerMemberName]string methodName = null, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.Info, ILog log = null, bool delayedPublish = false, params object[] args)
     {
         if (methodName == null)
             throw new ArgumentNullException(nameof(methodName));
@@ -163,7 +163,7 @@ public static class OperationExt
         methodName = AddParamsToMethodName(methodName, args);
         owner.Operation(methodName, operation, itemsCount, reportLogMode, logLevel, log, delayedPublish);
     }
-    public static void Operation(this object owner, string name, Action<Operation> operation,    long itemsCount = 0, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.INFO, ILog log = null, bool delayedPublish = false, params object[] args)
+    public static void Operation(this object owner, string name, Action<Operation> operation,    long itemsCount = 0, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.Info, ILog log = null, bool delayedPublish = false, params object[] args)
     {
         log = GetLog(owner, log);
         name = AddParamsToMethodName(name, args);
@@ -195,7 +195,7 @@ public static class OperationExt
     /// <param name="delayedPublish">Если указано, то сообщение будет будет направлено в лог только после окончания операции. В противном случае будет направлено сразу-же в момент создания операции</param>
     /// <param name="args">Дополнительные производственные параметры метода</param>
     /// <param name="methodName">Can be omitted and automatically filled using MethodName</param>
-    public static T Operation<T>(this object owner, Func<Operation, T> operation, long itemsCount = 0, [CallerMemberName]string methodName = null, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.INFO, ILog log = null, bool delayedPublish = false, params object[] args)
+    public static T Operation<T>(this object owner, Func<Operation, T> operation, long itemsCount = 0, [CallerMemberName]string methodName = null, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.Info, ILog log = null, bool delayedPublish = false, params object[] args)
     {
         if (methodName == null)
             throw new ArgumentNullException(nameof(methodName));
@@ -203,7 +203,7 @@ public static class OperationExt
         methodName = AddParamsToMethodName(methodName, args);
         return owner.Operation(methodName, operation, itemsCount, reportLogMode, logLevel, log, delayedPublish);
     }
-    public static T Operation<T>(this object owner, string name, Func<Operation, T> operation, long itemsCount = 0, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.INFO, ILog log = null, bool delayedPublish = false, params object[] args)
+    public static T Operation<T>(this object owner, string name, Func<Operation, T> operation, long itemsCount = 0, ReportLogModes reportLogMode = ReportLogModes.StartAndFinish, LogLevel logLevel = global::Operations.Logger.LogLevel.Info, ILog log = null, bool delayedPublish = false, params object[] args)
     {
         log = GetLog(owner, log);
         name = AddParamsToMethodName(name, args);

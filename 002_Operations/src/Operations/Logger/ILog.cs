@@ -6,7 +6,6 @@ namespace Operations.Logger
     {
         Debug,
         Info,
-        INFO = Info,
         Warn,
         Error,
         Fatal
