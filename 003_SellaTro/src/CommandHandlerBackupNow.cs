@@ -89,8 +89,7 @@ namespace SellaTro
 
         private String CountAndSizeToString(SOS.SDK.Contracts.DataContracts.CountAndSizeContract countAndSize)
         {
-            var retVal = $"{countAndSize.Count} ({countAndSize.SizeBytes} bytes)";
-            return retVal;
+            return $"{countAndSize.Count} ({countAndSize.SizeBytes} bytes)";
         }
 
         /// <summary>
@@ -103,7 +102,7 @@ namespace SellaTro
             {
                 if (jsonString != null)
                 {
-                    _dataManager.WriteDataToSharedMemory(jsonString.ToString(), 0);
+                    _dataManager.WriteDataToSharedMemory(jsonString, 0);
                 }
             }
         }
@@ -121,14 +120,14 @@ namespace SellaTro
                 contract += $"\"taskId\":\"{_taskId}\",";
                 // On the completion event a Completed state is reported as "Completed"; otherwise
                 // the enum name is used. StartedUtc must have a value here.
-                var contractState = $"\"jobState\":{{\"jobId\":\"{(progress.JobId != null ? progress.JobId.ToString() : "")}\",\"sessionState\":\"{((completed == true && progress.BackupState == BackupStatesContract.Completed) ? "Completed" : progress.BackupState.ToString())}\",\"jobType\":\"Backup\", \"startedUtc\": \"{progress.StartedUtc.Value.ToUniversalTime():o}\",\"startedLocal\": \"{progress.StartedUtc.Value.ToLocalTime():o}\",\"progressPercentage\": {progress.ProgressPercentage.ToString()} ";
+                var contractState = $"\"jobState\":{{\"jobId\":\"{(progress.JobId != null ? progress.JobId.ToString() : "")}\",\"sessionState\":\"{((completed && progress.BackupState == BackupStatesContract.Completed) ? "Completed" : progress.BackupState.ToString())}\",\"jobType\":\"Backup\", \"startedUtc\": \"{progress.StartedUtc.Value.ToUniversalTime():o}\",\"startedLocal\": \"{progress.StartedUtc.Value.ToLocalTime():o}\",\"progressPercentage\": {progress.ProgressPercentage.ToString()} ";
 
                 // A completion time is written for the final event even if the service sent none,
                 // falling back to the current time.
-                if (completed == true || progress.CompletedUtc.HasValue == true)
+                if (completed || progress.CompletedUtc.HasValue)
                 {
-                    contractState += $",\"completedUtc\": \"{(progress.CompletedUtc.HasValue == true ? progress.CompletedUtc.Value.ToUniversalTime() : DateTime.Now.ToUniversalTime()):o}\"";
-                    contractState += $",\"completedLocal\": \"{(progress.CompletedUtc.HasValue == true ? progress.CompletedUtc.Value.ToLocalTime() : DateTime.Now.ToLocalTime()):o}\"";
+                    contractState += $",\"completedUtc\": \"{(progress.CompletedUtc.HasValue ? progress.CompletedUtc.Value.ToUniversalTime() : DateTime.Now.ToUniversalTime()):o}\"";
+                    contractState += $",\"completedLocal\": \"{(progress.CompletedUtc.HasValue ? progress.CompletedUtc.Value.ToLocalTime() : DateTime.Now.ToLocalTime()):o}\"";
                 }
 
                 if (progress.ErrorMessage != null)
@@ -149,7 +148,7 @@ namespace SellaTro
                 }
                 // Wraps the payload in the envelope; backupEventType and backupType are fixed at 0
                 // and scheduled is written as 1 or 0.
-                contract = $"{{\"backupEventType\": 0, \"processId\": {_processId}, \"backupType\": 0, \"scheduled\": {(_scheduled == true ? "1" : "0")}, \"data\": {contract} {contractProgress} }}";
+                contract = $"{{\"backupEventType\": 0, \"processId\": {_processId}, \"backupType\": 0, \"scheduled\": {(_scheduled ? "1" : "0")}, \"data\": {contract} {contractProgress} }}";
 
                 return contract;
             }

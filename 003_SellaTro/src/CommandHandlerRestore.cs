@@ -10,7 +10,6 @@ using SOS.SDK.Contracts.DataContracts.Enums;
 using SOS.SDK.Tools.Listeners.AggregatedListeners;
 using SOS.SDK.Tools.Listeners;
 using System.Diagnostics;
-using System.Security.Principal;
 using System.Web;
 
 namespace SellaTro
@@ -54,7 +53,7 @@ namespace SellaTro
                 client.SubscribeCallback(subscribeCallback);
 
                 // subscribe like recovery
-                using (RefreshRecoveryAggregatedListener RefreshRecoveryInfoListener = InfrascaleClient.Get().ListenRefreshRecoveryInfoJob(OnRefreshStarted, null, null, OnRefreshCompleted))
+                using (RefreshRecoveryAggregatedListener refreshRecoveryInfoListener = InfrascaleClient.Get().ListenRefreshRecoveryInfoJob(OnRefreshStarted, null, null, OnRefreshCompleted))
                 {
                     var request = new RunRefreshRecoveryInfoJobRequest
                     {
@@ -63,8 +62,8 @@ namespace SellaTro
                     var session = InfrascaleClient.Get().RunRefreshRecoveryInfoJob(request);
                     // Set after the job starts, because the job id exists only once the session is
                     // returned; the listener then reports only this job's events.
-                    RefreshRecoveryInfoListener.FilterJobId = session.JobId;
-                    RefreshRecoveryInfoListener.WaitForCompletion();
+                    refreshRecoveryInfoListener.FilterJobId = session.JobId;
+                    refreshRecoveryInfoListener.WaitForCompletion();
                 }
             }
             catch (Exception e)
@@ -112,7 +111,6 @@ namespace SellaTro
 
                 using (RecoveryAggregatedListener recoveryListener = InfrascaleClient.Get().ListenRecoveryJob(OnStarted, OnProgress, null, OnCompleted))
                 {
-                    string user = WindowsIdentity.GetCurrent().Name;
                     RunRecoveryJobRequest request = new RunRecoveryJobRequest
                     {
                         Identity = InfrascaleClient.GetIdentity(),
@@ -187,7 +185,7 @@ namespace SellaTro
             }
 
             // Write data
-            _dataManager.WriteDataToSharedMemory(jsonString.ToString(), 0);
+            _dataManager.WriteDataToSharedMemory(jsonString, 0);
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using SOS.SDK.Contracts;
 using SOS.SDK.Contracts.DataContracts.Requests;
 using System;
-using System.Security.Principal;
 
 namespace SellaTro
 {
@@ -19,8 +18,6 @@ namespace SellaTro
         {
             try
             {
-                string name = WindowsIdentity.GetCurrent()?.Name;
-
                 // The identity is whatever was last passed to InfrascaleClient.SetIdentity, and is
                 // null if it was never set.
                 var resumeBackupRequest = new ResumeOnlineBackupRequest { Identity = InfrascaleClient.GetIdentity() };

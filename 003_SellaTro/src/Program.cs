@@ -199,7 +199,7 @@ namespace SellaTro
 
                         // A port outside 0 to 65535 or not a number throws and exits with
                         // ErrException.
-                        handler = new CommandHandlerProxy(proxyEnabled == "1"? true : false, proxyAddress, UInt16.Parse(proxyPort), proxyUser, proxyPassword);
+                        handler = new CommandHandlerProxy(proxyEnabled == "1", proxyAddress, UInt16.Parse(proxyPort), proxyUser, proxyPassword);
                         break;
                 }
 
